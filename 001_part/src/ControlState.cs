@@ -1,0 +1,10 @@
+[System.Serializable]
+public enum ControlState {
+    WaitingForFirstTouch,
+    WaitingForSecondTouch,
+    MovingCharacter,
+    WaitingForMovement,
+    ZoomingCamera,
+    RotatingCamera,
+    WaitingForNoFingers,
+}

@@ -1,0 +1,10 @@
+/*
+ * An empty MonoBehaviour with no fields or methods of its own.
+ */
+using UnityEngine;
+
+
+public class EtceteraManager : MonoBehaviour
+{
+
+} // class EtceteraManager

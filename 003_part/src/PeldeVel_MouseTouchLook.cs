@@ -1,0 +1,128 @@
+using UnityEngine;
+
+public class PeldeVel_MouseTouchLook : MonoBehaviour
+{
+
+	public GameObject PeldeVel_GuiController;
+	
+	public enum RotationAxes
+	{
+		MouseXAndY = 0,
+		MouseX = 1,
+		MouseY = 2
+	}
+
+	public RotationAxes axes = RotationAxes.MouseXAndY;
+	public float sensitivityX = 15F;
+	public float sensitivityY = 15F;
+
+	public float minimumX = -360F;
+	public float maximumX = 360F;
+
+	public float minimumY = -60F;
+	public float maximumY = 60F;
+		
+	public bool mouseEnabled = true;
+		
+	float rotationX = 0F;
+	float rotationY = 0F;
+
+	private float inputX;
+	private float inputY;
+	
+	Quaternion originalRotation;
+	
+	public void CustomUpdate(bool isTouchDevice)
+	{
+		
+		if (!isTouchDevice)
+		{
+			if (!Input.GetButton("Fire1") || !mouseEnabled) 
+			{
+				return;
+			}
+            if (Mathf.Abs(Input.GetAxis("Mouse X")) > 0.25 || Mathf.Abs(Input.GetAxis("Mouse Y")) > 0.25)
+            {
+                if (PeldeVel_GuiController != null)
+                {
+                    PeldeVel_GuiController.SendMessage("SetCurrentNavTutorialModeCompleted", 1);
+                }
+            }
+			if (axes == RotationAxes.MouseXAndY)
+			{
+                float rotY = transform.localEulerAngles.y + Input.GetAxis("Mouse X") * sensitivityX;
+				rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
+				rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
+				
+                transform.localEulerAngles = new Vector3(-rotationY, rotY, 0);
+				
+			}
+			
+			else if (axes == RotationAxes.MouseX)
+			{
+				transform.Rotate(0f, Input.GetAxis("Mouse X") * sensitivityX, 0f);
+			}
+			else
+			{
+				rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
+				rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
+				
+				transform.localEulerAngles = new Vector3(-rotationY, transform.localEulerAngles.y, 0f);
+			}
+		}
+		else
+		{
+			if (axes == RotationAxes.MouseXAndY)
+			{
+				rotationX += inputX * sensitivityX;
+				rotationY += inputY * sensitivityY;
+				
+				rotationX = ClampAngle (rotationX, minimumX, maximumX);
+				rotationY = ClampAngle (rotationY, minimumY, maximumY);
+				
+			Quaternion xQuaternion = Quaternion.AngleAxis (rotationX, Vector3.up);
+			Quaternion yQuaternion = Quaternion.AngleAxis (rotationY, Vector3.left);
+				
+				transform.localRotation = originalRotation * xQuaternion * yQuaternion;
+			}
+			
+			else if (axes == RotationAxes.MouseX)
+			{
+				rotationX += inputX * sensitivityX;
+				rotationX = ClampAngle (rotationX, minimumX, maximumX);
+				
+				Quaternion xQuaternion = Quaternion.AngleAxis (rotationX, Vector3.up);
+				
+				transform.localRotation = originalRotation * xQuaternion;
+			}
+			else
+			{
+				rotationY += inputY * sensitivityY;
+				rotationY = ClampAngle (rotationY, minimumY, maximumY);
+				
+				Quaternion yQuaternion = Quaternion.AngleAxis (rotationY, Vector3.left);
+				transform.localRotation = originalRotation * yQuaternion;
+			}
+		}
+	}
+	
+	void Start ()
+	{
+		originalRotation = transform.localRotation;
+	}
+	
+	public static float ClampAngle (float angle, float min, float max)
+	{
+		if (angle < -360F)
+			angle += 360F;
+		if (angle > 360F)
+			angle -= 360F;
+		return Mathf.Clamp (angle, min, max);
+	}
+	
+	public void SetInput(Vector2 rightStickInput)
+	{
+		inputX = rightStickInput.x * 0.1f;
+		inputY = rightStickInput.y * 0.1f;
+	}
+}
