@@ -1,0 +1,82 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Builds objects in an empty scene and steps the stand-in engine's frames.</summary>
+public abstract class Helper {
+	protected const float Dt = 1 / 30f;
+
+	protected Helper() {
+		Host.Reset();
+		typeof(OBREVIO_InfoShadow).GetField("otherInfoShadows", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		OBREVIO_InfoShadow.gInfoShadowOn = PeldeVel_InfoShadow.gInfoShadowOn = false;
+	}
+
+	protected static GameObject Make(string name, float x = 0, float y = 0, float z = 0) {
+		GameObject go = new GameObject(name);
+		go.transform.position = new Vector3(x, y, z);
+		return go;
+	}
+
+	protected static T Add<T>(string name, float x = 0, float y = 0, float z = 0) where T : Component {
+		return Make(name, x, y, z).AddComponent<T>();
+	}
+
+	protected static BoxCollider Box(GameObject go, float sx = 1, float sy = 1, float sz = 1) {
+		BoxCollider b = go.AddComponent<BoxCollider>();
+		b.size = new Vector3(sx, sy, sz);
+		return b;
+	}
+
+	protected static Texture2D Tex(string name, int w = 32, int h = 32) { return new Texture2D(w, h) { name = name }; }
+
+	protected static void Frames(int n) { for (int i = 0; i < n; i++) Host.Step(Dt); }
+
+	protected static void Seconds(float s) { Frames((int)Math.Ceiling(s / Dt - 1e-3)); }
+
+	/// <summary>Steps frames until the condition holds, for answers that come over the network.</summary>
+	protected static bool Until(Func<bool> condition) {
+		Stopwatch watch = Stopwatch.StartNew();
+		while (!condition()) {
+			if (watch.ElapsedMilliseconds > 5000) return false;
+			Host.Step(Dt);
+			Thread.Sleep(2);
+		}
+		return true;
+	}
+
+	/// <summary>A short touch at a screen point (origin bottom left).</summary>
+	protected static void Tap(float x, float y) {
+		Input.SetTouches(new Touch(1, new Vector2(x, y), TouchPhase.Began));
+		Frames(1);
+		Input.SetTouches(new Touch(1, new Vector2(x, y), TouchPhase.Ended));
+		Frames(1);
+		Input.SetTouches();
+	}
+
+	/// <summary>Presses and releases Fire1 at a screen point (origin bottom left).</summary>
+	protected static void Click(float x, float y) {
+		Input.mousePosition = new Vector3(x, y, 0);
+		Input.SetButton("Fire1", true);
+		Frames(1);
+		Input.SetButton("Fire1", false);
+		Frames(1);
+	}
+
+	/// <summary>Clicks the centre of a rect given in GUI coordinates (origin top left).</summary>
+	protected static void ClickGUI(Rect r) { Click(r.x + r.width / 2, Screen.height - (r.y + r.height / 2)); }
+
+	/// <summary>Holds Fire1 for one frame while the mouse axes move.</summary>
+	protected static void Drag(float dx, float dy) {
+		Input.SetButton("Fire1", true);
+		Input.SetAxis("Mouse X", dx);
+		Input.SetAxis("Mouse Y", dy);
+		Frames(1);
+		Input.SetAxis("Mouse X", 0);
+		Input.SetAxis("Mouse Y", 0);
+		Input.SetButton("Fire1", false);
+	}
+}
