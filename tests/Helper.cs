@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using UnityEngine;
@@ -48,6 +49,26 @@ public abstract class Helper {
 		return true;
 	}
 
+	/// <summary>The viewer as a scene wires it: a character controller on a box floor, its camera
+	/// as a child, look scripts on both (yaw on the body, pitch on the camera) and the GUI object.</summary>
+	protected static OBREVIO_Camera_Controller Viewer(GameObject gui) {
+		Box(Make("floor", 0, -0.5f, 0), 40, 1, 40);
+		GameObject player = Make("player", 0, 1, 0);
+		player.AddComponent<CharacterController>();
+		GameObject cam = Make("camera", 0, 1.6f, 0);
+		cam.transform.parent = player.transform;
+		cam.AddComponent<Camera>();
+		OBREVIO_Camera_Controller c = player.AddComponent<OBREVIO_Camera_Controller>();
+		c.cameraObject = cam;
+		c.look1 = player.AddComponent<OBREVIO_MouseTouchLook>();
+		c.look1.axes = OBREVIO_MouseTouchLook.RotationAxes.MouseX;
+		c.look2 = cam.AddComponent<OBREVIO_MouseTouchLook>();
+		c.look2.axes = OBREVIO_MouseTouchLook.RotationAxes.MouseY;
+		c.PeldeVel_GuiController = c.look1.PeldeVel_GuiController = c.look2.PeldeVel_GuiController = gui;
+		c.TapMarkerObject = Make("marker");
+		return c;
+	}
+
 	/// <summary>A short touch at a screen point (origin bottom left).</summary>
 	protected static void Tap(float x, float y) {
 		Input.SetTouches(new Touch(1, new Vector2(x, y), TouchPhase.Began));
@@ -79,4 +100,15 @@ public abstract class Helper {
 		Input.SetAxis("Mouse Y", 0);
 		Input.SetButton("Fire1", false);
 	}
+}
+
+/// <summary>Keeps the messages that scripts send to it.</summary>
+public class Probe : MonoBehaviour {
+	public readonly List<object> got = new List<object>();
+	void TouchEnd(float distance) { got.Add(distance); }
+	void SetCurrentNavTutorialModeCompleted(int step) { got.Add(step); }
+	void MoveToPosition(Vector3 pos) { got.Add(pos); }
+	void SetGuiStateOn(object on) { got.Add(on); }
+	void Listen(string message) { got.Add(message); }
+	void SetSpeed(float speed) { got.Add(speed); }
 }

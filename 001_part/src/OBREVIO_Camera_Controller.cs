@@ -162,8 +162,8 @@ public class OBREVIO_Camera_Controller : MonoBehaviour {
     }
     
     public virtual void Update() {
-        // All touch handling and CharacterControl are skipped while the GUI is on, the static
-        // info-shadow flag is set, or a movement override is active.
+        // Touch handling and the look scripts are skipped while the GUI is on, the static
+        // info-shadow flag is set, or a movement override is active; CharacterControl always runs.
         if (!this.guiOn && !OBREVIO_InfoShadow.gInfoShadowOn && !this.bMovementOverride) {
             int totalTouch = Input.touchCount;
 			for (int i = 0; i < totalTouch; i++) {
@@ -222,8 +222,12 @@ public class OBREVIO_Camera_Controller : MonoBehaviour {
 					continue;
 				}
 			}
-			this.CharacterControl();
+			if (OrbitEnabled) {
+				this.look1.CustomUpdate(this.iPhoneInUse);
+				this.look2.CustomUpdate(this.iPhoneInUse);
+			}
         }
+        this.CharacterControl();
     }
     
     public virtual bool IsThumbInsideBounds(Vector2 touchPosition, Rect analogBounds) {
