@@ -55,6 +55,7 @@ public class LiftController : MonoBehaviour {
 						Lift.animation[LiftBodyAnim[0]].time = Lift.animation[LiftBodyAnim[0]].length;
 						Lift.animation[LiftBodyAnim[0]].speed = (-1);
 						Lift.animation.Play(LiftBodyAnim[0]);
+						yield return new WaitForSeconds(Lift.animation[LiftBodyAnim[0]].length);
 				
 						if(animation.isPlaying == false && (Busy == false)) {
 							LiftCurrentFloorNum = 0;
@@ -102,6 +103,7 @@ public class LiftController : MonoBehaviour {
 					if(animation.isPlaying == false && (Busy == false)) {
 						Lift.animation[LiftBodyAnim[0]].speed = 1;
 						Lift.animation.Play(LiftBodyAnim[0]);
+						yield return new WaitForSeconds(Lift.animation[LiftBodyAnim[0]].length);
 				
 						if(animation.isPlaying == false && (Busy == false)) {
 							LiftCurrentFloorNum = 1;

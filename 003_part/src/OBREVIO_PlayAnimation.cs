@@ -12,7 +12,7 @@ public class OBREVIO_PlayAnimation : MonoBehaviour
 	public float fSelectDistance = 10f;
     public bool IsMouseTriggered = true;
 
-    private void AnimateGameObject(GameObject animateObject)
+    private void AnimateGameObject(GameObject animateObject, bool reverse)
     {
         if (animateObject == null)
         {
@@ -26,7 +26,7 @@ public class OBREVIO_PlayAnimation : MonoBehaviour
                 return;
             }
 
-            if (played)
+            if (reverse)
             {
                 foreach (AnimationState animState in animateObject.animation)
                 {
@@ -52,20 +52,20 @@ public class OBREVIO_PlayAnimation : MonoBehaviour
 
         if (animateObject.transform.parent != null)
         {
-            AnimateGameObject(animateObject.transform.parent.gameObject);
+            AnimateGameObject(animateObject.transform.parent.gameObject, reverse);
         }
     }
 
     public void TriggerAnimation()
     {
-        AnimateGameObject(gameObject);
+        AnimateGameObject(gameObject, played);
     }
 
 	public void TouchEnd(float distance)
     {
 		if(distance < fSelectDistance && IsMouseTriggered)
         {
-            AnimateGameObject(gameObject);
+            AnimateGameObject(gameObject, played);
 		}
 	}
 
