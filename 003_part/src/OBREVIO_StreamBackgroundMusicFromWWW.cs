@@ -23,6 +23,10 @@ public class OBREVIO_StreamBackgroundMusicFromWWW : MonoBehaviour
 	void Start () 
 	{
 		musicAudioSource = GetComponent<AudioSource>();
+		if(bAutoPlay)
+		{
+			StartDownload();
+		}
 	}
 	
 	public void SetCurrentTrack(int track)
