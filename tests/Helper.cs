@@ -86,6 +86,27 @@ public abstract class Helper {
 		return g;
 	}
 
+	/// <summary>The lift as a scene holds it: its Animation has the body and door clips.</summary>
+	protected static LiftController Lift() {
+		Animation anim = Add<Animation>("lift");
+		foreach (string clip in new[] { "LiftDoor", "Door0", "Door1" }) anim.AddClip(clip, 1);
+		anim.AddClip("LiftUp", 2);
+		LiftController lift = anim.gameObject.AddComponent<LiftController>();
+		lift.Lift = lift.gameObject;
+		lift.LiftBodyAnim = new[] { "LiftUp" };
+		lift.LiftBodyDoorAnim = "LiftDoor";
+		lift.LiftFloorDoorAnim = new[] { "Door0", "Door1" };
+		lift.CountdownPeriod = 3;
+		return lift;
+	}
+
+	protected static MessageButton Button(LiftController lift, string message) {
+		MessageButton b = Add<MessageButton>(message);
+		b.Controller = lift.gameObject;
+		b.message = message;
+		return b;
+	}
+
 	/// <summary>Clicks the first button drawn with the named texture.</summary>
 	protected static void ClickImage(string texture) { ClickGUI(GUI.drawn.First(d => d.kind == "Button" && d.image != null && d.image.name == texture).rect); }
 
@@ -127,8 +148,5 @@ public class Probe : MonoBehaviour {
 	public readonly List<object> got = new List<object>();
 	void TouchEnd(float distance) { got.Add(distance); }
 	void SetCurrentNavTutorialModeCompleted(int step) { got.Add(step); }
-	void MoveToPosition(Vector3 pos) { got.Add(pos); }
-	void SetGuiStateOn(object on) { got.Add(on); }
 	void Listen(string message) { got.Add(message); }
-	void SetSpeed(float speed) { got.Add(speed); }
 }

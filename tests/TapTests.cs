@@ -218,18 +218,9 @@ public class TapTests : Helper {
 
 	[Fact]
 	public void LiftAnswersCallsAndOrdersBetweenGroundAndFirstFloor() {
-		Animation anim = Animated(Make("lift"), "LiftDoor", "Door0", "Door1");
-		anim.AddClip("LiftUp", 2);
-		LiftController lift = anim.gameObject.AddComponent<LiftController>();
-		lift.Lift = lift.gameObject;
-		lift.LiftBodyAnim = new[] { "LiftUp" };
-		lift.LiftBodyDoorAnim = "LiftDoor";
-		lift.LiftFloorDoorAnim = new[] { "Door0", "Door1" };
-		lift.CountdownPeriod = 3;
-		MessageButton call = Add<MessageButton>("call"), order = Add<MessageButton>("order");
-		call.Controller = order.Controller = lift.gameObject;
-		call.message = "request from ground floor";
-		order.message = "ordered 1st floor";
+		LiftController lift = Lift();
+		Animation anim = lift.animation;
+		MessageButton call = Button(lift, "request from ground floor"), order = Button(lift, "ordered 1st floor");
 		Frames(1);
 		TouchEnd(call);
 		Assert.True(anim.IsPlaying("LiftDoor") && anim.IsPlaying("Door0"));
@@ -255,5 +246,23 @@ public class TapTests : Helper {
 		Seconds(1);
 		Assert.False(lift.Busy);
 		Assert.Equal(0, lift.LiftCurrentFloorNum);
+	}
+
+	[Fact]
+	public void LiftComesUpToTheFirstFloorAndIsOrderedDown() {
+		LiftController lift = Lift();
+		Animation anim = lift.animation;
+		Frames(1);
+		TouchEnd(Button(lift, "request from 1st floor"));
+		Seconds(2);
+		Assert.Equal(1, lift.LiftCurrentFloorNum);
+		Assert.True(lift.Busy && anim.IsPlaying("Door1"));
+		Seconds(3.1f);
+		Assert.False(lift.Busy);
+		TouchEnd(Button(lift, "ordered ground floor"));
+		Assert.Equal(-1, anim["LiftUp"].speed);
+		Seconds(2);
+		Assert.Equal(0, lift.LiftCurrentFloorNum);
+		Assert.True(lift.Busy && anim.IsPlaying("Door0"));
 	}
 }

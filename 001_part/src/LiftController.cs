@@ -78,6 +78,46 @@ public class LiftController : MonoBehaviour {
 			}
 		};
 		if (message == "request from 1st floor") {
+			if (LiftCurrentFloorNum == 1) {
+				if (animation.isPlaying == false) {
+					animation[LiftBodyDoorAnim].time = 0.5f;
+					animation[LiftFloorDoorAnim[1]].time = 0.5f;
+					animation[LiftBodyDoorAnim].speed = 0.5f;
+					animation[LiftFloorDoorAnim[1]].speed = 0.5f;
+					animation.Play(LiftBodyDoorAnim);
+					animation.Play(LiftFloorDoorAnim[1]);
+				}
+			}
+			if (LiftCurrentFloorNum == 0) {
+				if (Busy == true) {
+					Lift.animation[LiftBodyDoorAnim].time = Lift.animation[LiftBodyDoorAnim].length;
+					Lift.animation[LiftFloorDoorAnim[0]].time = Lift.animation[LiftFloorDoorAnim[0]].length;
+					Lift.animation[LiftBodyDoorAnim].speed = (-1);
+					Lift.animation[LiftFloorDoorAnim[0]].speed = (-1);
+					Lift.animation.Play(LiftBodyDoorAnim);
+					Lift.animation.Play(LiftFloorDoorAnim[0]);
+					yield return new WaitForSeconds(Lift.animation[LiftBodyDoorAnim].length);
+					Busy = false;
+				}
+				else {								
+					if(animation.isPlaying == false && (Busy == false)) {
+						Lift.animation[LiftBodyAnim[0]].speed = 1;
+						Lift.animation.Play(LiftBodyAnim[0]);
+						yield return new WaitForSeconds(Lift.animation[LiftBodyAnim[0]].length);
+				
+						if(animation.isPlaying == false && (Busy == false)) {
+							LiftCurrentFloorNum = 1;
+							Lift.animation[LiftBodyDoorAnim].speed = 1;
+							Lift.animation[LiftFloorDoorAnim[1]].speed = 1;
+							Lift.animation.Play(LiftBodyDoorAnim);
+							Lift.animation.Play(LiftFloorDoorAnim[1]);
+					
+							Busy = true;
+							countdown = CountdownPeriod;
+						}
+					}
+				}
+			}
 		};
 		if (message == "request from 2nd floor") {
 		};
@@ -86,6 +126,37 @@ public class LiftController : MonoBehaviour {
 		if (message == "request from top floor") {
 		};
 		if (message == "ordered ground floor") {
+			if (LiftCurrentFloorNum == 1) {
+				if (Busy == true) {
+					Lift.animation[LiftBodyDoorAnim].time = Lift.animation[LiftBodyDoorAnim].length;
+					Lift.animation[LiftFloorDoorAnim[1]].time = Lift.animation[LiftFloorDoorAnim[1]].length;
+					Lift.animation[LiftBodyDoorAnim].speed = (-1);
+					Lift.animation[LiftFloorDoorAnim[1]].speed = (-1);
+					Lift.animation.Play(LiftBodyDoorAnim);
+					Lift.animation.Play(LiftFloorDoorAnim[1]);
+					yield return new WaitForSeconds(Lift.animation[LiftBodyDoorAnim].length);
+					Busy = false;
+				}
+				else {								
+					if(animation.isPlaying == false && (Busy == false)) {
+						Lift.animation[LiftBodyAnim[0]].time = Lift.animation[LiftBodyAnim[0]].length;
+						Lift.animation[LiftBodyAnim[0]].speed = (-1);
+						Lift.animation.Play(LiftBodyAnim[0]);
+						yield return new WaitForSeconds(Lift.animation[LiftBodyAnim[0]].length);
+				
+						if(animation.isPlaying == false && (Busy == false)) {
+							LiftCurrentFloorNum = 0;
+							Lift.animation[LiftBodyDoorAnim].speed = 1;
+							Lift.animation[LiftFloorDoorAnim[0]].speed = 1;
+							Lift.animation.Play(LiftBodyDoorAnim);
+							Lift.animation.Play(LiftFloorDoorAnim[0]);
+					
+							Busy = true;
+							countdown = CountdownPeriod;
+						}
+					}
+				}
+			}
 		};
 		if (message == "ordered 1st floor") {
 			if (LiftCurrentFloorNum == 0) {

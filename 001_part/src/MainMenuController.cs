@@ -867,6 +867,37 @@ public class MainMenuController : MonoBehaviour {
 							   }
 				    }
 
+					//Fly Button
+					if (GUI.Button(new Rect( (width * Nav_Fly_Mode_ButtonX), (height * Nav_Fly_Mode_ButtonY), (width * MainMenu_ButtonW), (height  * MainMenu_ButtonH)), "", "")){
+				    
+					if (Nav_Fly_Mode_On == false)
+		            {
+					             Nav_Fly_Mode_On = true;
+						         Nav_Speed_On = true;
+						   if (Nav_Fly_Speed_Mode == 0)
+						   {
+						      POVcameraController.SendMessage( "SetSpeed", Nav_Fly_Speed_Slow );
+						   }
+						   if (Nav_Fly_Speed_Mode == 1)
+						   {
+						      POVcameraController.SendMessage( "SetSpeed", Nav_Fly_Speed_Med );
+						   }
+						   if (Nav_Fly_Speed_Mode == 2)
+						   {
+						      POVcameraController.SendMessage( "SetSpeed", Nav_Fly_Speed_Fast );
+						   }
+						  
+								}
+							  else if (Nav_Speed_On == true)
+						    	   {
+		                      Nav_Speed_On = false;
+							   }
+							  else
+						       {
+		                      Nav_Speed_On = true;
+							   }
+				    }
+
 					if (Nav_Fly_Mode_On == true && Nav_Speed_On == true)
 					{
 						
