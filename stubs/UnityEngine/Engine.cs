@@ -70,8 +70,6 @@ namespace UnityEngine {
 			for (int i = 0; i < found.Count; i++) a.SetValue(found[i], i);
 			return (Object[])a;
 		}
-
-		public override string ToString() { return name; }
 	}
 
 	public class Component : Object {

@@ -8,7 +8,7 @@ namespace UnityEngine {
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-	public enum KeyCode { None, Backspace, Return, Escape, Space }
+	public enum KeyCode { None, Escape }
 
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight }
 
