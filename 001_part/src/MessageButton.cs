@@ -5,10 +5,10 @@ public class MessageButton : MonoBehaviour {
 	public string message;
 	public bool TouchOn = true;
 	public void TouchEnd() {
-		if (TouchOn) {
-			Controller.SendMessage("Listen", message);
-			print("sent message " + message);
-		}
+		if (!TouchOn)
+			return;
+		Controller.SendMessage("Listen", message);
+		print("sent message " + message);
 	}
 	
 	public void Chat(string message) {
