@@ -18,6 +18,25 @@ public class GuiTests : Helper, IDisposable {
 		Directory.Delete(music, true);
 	}
 
+	/// <summary>The stand's GUI object with its AudioSource, textures named after their fields
+	/// (panels 980 by 320, the rest 32 by 28) and three music tracks.</summary>
+	static PeldeVel_GUI_Controller Gui(string chatBaseURL, GameObject cameraControl) {
+		GameObject go = Make("gui");
+		go.AddComponent<AudioSource>();
+		PeldeVel_GUI_Controller g = go.AddComponent<PeldeVel_GUI_Controller>();
+		foreach (var f in typeof(PeldeVel_GUI_Controller).GetFields().Where(f => f.FieldType == typeof(Texture)))
+			f.SetValue(g, f.Name.Contains("Panel") ? Tex(f.Name, 980, 320) : Tex(f.Name, 32, 28));
+		g.musicTrack1 = new AudioClip("track1", 60);
+		g.musicTrack2 = new AudioClip("track2", 60);
+		g.musicTrack3 = new AudioClip("track3", 60);
+		g.chatBaseURL = chatBaseURL;
+		g.LordaTraCameraControlObject = cameraControl;
+		return g;
+	}
+
+	/// <summary>Clicks the first button drawn with the named texture.</summary>
+	static void ClickImage(string texture) { ClickGUI(GUI.drawn.First(d => d.kind == "Button" && d.image != null && d.image.name == texture).rect); }
+
 	PeldeVel_GUI_Controller Stand(GameObject cameraControl = null) {
 		PeldeVel_GUI_Controller g = Gui(server.Url + "unitychat/", cameraControl ?? Make("camera control"));
 		g.UpdateInterval = 1;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Linq;
 using System.Threading;
 using UnityEngine;
 
@@ -70,22 +69,6 @@ public abstract class Helper {
 		return c;
 	}
 
-	/// <summary>The stand's GUI object with its AudioSource, textures named after their fields
-	/// (panels 980 by 320, the rest 32 by 28) and three music tracks.</summary>
-	protected static PeldeVel_GUI_Controller Gui(string chatBaseURL, GameObject cameraControl) {
-		GameObject go = Make("gui");
-		go.AddComponent<AudioSource>();
-		PeldeVel_GUI_Controller g = go.AddComponent<PeldeVel_GUI_Controller>();
-		foreach (var f in typeof(PeldeVel_GUI_Controller).GetFields().Where(f => f.FieldType == typeof(Texture)))
-			f.SetValue(g, f.Name.Contains("Panel") ? Tex(f.Name, 980, 320) : Tex(f.Name, 32, 28));
-		g.musicTrack1 = new AudioClip("track1", 60);
-		g.musicTrack2 = new AudioClip("track2", 60);
-		g.musicTrack3 = new AudioClip("track3", 60);
-		g.chatBaseURL = chatBaseURL;
-		g.LordaTraCameraControlObject = cameraControl;
-		return g;
-	}
-
 	/// <summary>The lift as a scene holds it: its Animation has the body and door clips.</summary>
 	protected static LiftController Lift() {
 		Animation anim = Add<Animation>("lift");
@@ -106,9 +89,6 @@ public abstract class Helper {
 		b.message = message;
 		return b;
 	}
-
-	/// <summary>Clicks the first button drawn with the named texture.</summary>
-	protected static void ClickImage(string texture) { ClickGUI(GUI.drawn.First(d => d.kind == "Button" && d.image != null && d.image.name == texture).rect); }
 
 	/// <summary>A short touch at a screen point (origin bottom left).</summary>
 	protected static void Tap(float x, float y) {

@@ -49,7 +49,6 @@ namespace UnityEngine {
 			GameObject go = original as GameObject;
 			if (go == null) return original;
 			GameObject copy = new GameObject(go.name + "(Clone)");
-			copy.activeSelf = true;
 			copy.transform.position = go.transform.position;
 			copy.transform.rotation = go.transform.rotation;
 			foreach (Component c in go.components) {
@@ -100,9 +99,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public class Coroutine : YieldInstruction {
+	public class Coroutine {
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
 		internal object waitingFor;
@@ -129,7 +126,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction {
+	public sealed class WaitForSeconds {
 		internal float seconds;
 		internal double until;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -180,7 +177,7 @@ namespace UnityEngine {
 			return found.ToArray();
 		}
 
-		public bool active { get { return activeSelf; } set { activeSelf = value; } }
+		public bool active { get { return activeSelf; } }
 
 		public void SetActive(bool value) { activeSelf = value; }
 
@@ -192,8 +189,6 @@ namespace UnityEngine {
 		internal bool activeInHierarchy {
 			get { return activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
-
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 
@@ -314,7 +309,7 @@ namespace UnityEngine {
 				if (s != null) s.Advance(deltaTime);
 			}
 			Physics.SendMouseEvents();
-			foreach (Behaviour b in Live().OfType<MonoBehaviour>().Where(b => !b.started).ToList()) {
+			foreach (MonoBehaviour b in Live().OfType<MonoBehaviour>().Where(b => !b.started).ToList()) {
 				b.started = true;
 				Call(b, "Start");
 			}
