@@ -137,11 +137,17 @@ public class GuiTests : Helper, IDisposable {
 		Panel(915, 270, 32, 28);
 		Assert.True(Until(() => GUI.drawn.Any(d => d.image != null && d.image.name == "sentTickTexture" && d.rect.y == 310)));
 		Assert.Equal(1, Count("SendMeetingRequest.aspx StandID=1&Email=jo%40x.example&Name=Ann&Job=Buyer&Contact=555"));
+		ClickImage("chatTexture");
+		ClickImage("chatTexture");
+		Assert.DoesNotContain(GUI.drawn, d => d.image != null && d.image.name == "sentTickTexture");
+		Panel(915, 81, 32, 28);
+		Assert.True(Until(() => GUI.drawn.Any(d => d.image != null && d.image.name == "sentTickTexture" && d.rect.y == 121)));
 	}
 
 	[Fact]
 	public void SettingsReachMusicSoundEffectsAndQuality() {
 		AudioSource fx = Add<AudioSource>("bell");
+		fx.clip = new AudioClip("bell", 60);
 		PeldeVel_GUI_Controller g = Stand();
 		Frames(1);
 		ClickImage("settingsTexture");

@@ -210,6 +210,7 @@ public class PeldeVel_GUI_Controller : MonoBehaviour {
 		if (GUILayout.Button(chatTexture))
 		{
 			CurrentPanel = CurrentPanel == 0 ? -1 : 0;
+			ResetGUI();
 		}
 		
 		if (GUILayout.Button(settingsTexture))
