@@ -173,6 +173,20 @@ public class WorldTests : Helper {
 	}
 
 	[Fact]
+	public void NoticePanelHoldsBackTheControllersTapsUntilItsX() {
+		Viewer(Make("gui"));
+		Probe wall = Add<Probe>("wall", 0, 1.6f, 5);
+		Box(wall.gameObject).gameObject.AddComponent<OBREVIO_DisableTapClick>();
+		Box(Make("notice", 2, 1.6f, 5)).gameObject.AddComponent<PeldeVel_InfoShadow>();
+		Click(778, 384);
+		Tap(512, 384);
+		Assert.Empty(wall.got);
+		ClickGUI(GUI.drawn.Single(d => d.kind == "Button").rect);
+		Tap(512, 384);
+		Assert.Single(wall.got);
+	}
+
+	[Fact]
 	public void HighlightDrawsTheHoveredObjectsMeshesOnly() {
 		Camera cam = Add<Camera>("camera");
 		OBREVIO_HighLightObjects h = cam.gameObject.AddComponent<OBREVIO_HighLightObjects>();

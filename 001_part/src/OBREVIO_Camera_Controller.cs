@@ -162,9 +162,9 @@ public class OBREVIO_Camera_Controller : MonoBehaviour {
     }
     
     public virtual void Update() {
-        // Touch handling and the look scripts are skipped while the GUI is on, the static
-        // info-shadow flag is set, or a movement override is active; CharacterControl always runs.
-        if (!this.guiOn && !OBREVIO_InfoShadow.gInfoShadowOn && !this.bMovementOverride) {
+        // Touch handling and the look scripts are skipped while the GUI is on, either info panel's
+        // static flag is set, or a movement override is active; CharacterControl always runs.
+        if (!this.guiOn && !OBREVIO_InfoShadow.gInfoShadowOn && !PeldeVel_InfoShadow.gInfoShadowOn && !this.bMovementOverride) {
             int totalTouch = Input.touchCount;
 			for (int i = 0; i < totalTouch; i++) {
 				Touch touch = Input.GetTouch(i);
