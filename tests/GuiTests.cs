@@ -159,8 +159,9 @@ public class GuiTests : Helper, IDisposable {
 		Assert.Equal(0.25f, g.audio.volume, 2);
 		Panel(265, 140);
 		Assert.Equal("track2", g.audio.clip.name);
+		fx.Play();
 		Panel(115, 210, 75, 23);
-		Assert.False(fx.enabled);
+		Assert.False(fx.enabled || fx.isPlaying);
 		Assert.True(g.audio.enabled);
 		Panel(215, 215, 273, 30);
 		Assert.Equal(0.5f, fx.volume, 2);

@@ -29,6 +29,9 @@ namespace UnityEngine {
 
 		public bool isPlaying { get; private set; }
 
+		// A source that is switched off stops, as in Unity.
+		public new bool enabled { get { return base.enabled; } set { base.enabled = value; if (!value) Stop(); } }
+
 		public void Play() {
 			if (!enabled || !clip) return;
 			played = 0;
