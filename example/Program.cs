@@ -209,7 +209,7 @@ static class Program {
 		boiler.infoTitle = "Boiler";
 		boiler.infoText = "A condensing boiler heats the whole building.";
 		OBREVIO_ProductPreview chair = Slot(3, 1, "chair").AddComponent<OBREVIO_ProductPreview>();
-		chair.MainCameraController = cam;
+		chair.MainCameraController = player;
 		GameObject preview = Make("preview camera", 1, 1.6f, 2.5f);
 		preview.AddComponent<Camera>();
 		preview.AddComponent<SetupCullingDistances>();
