@@ -174,7 +174,7 @@ public class WorldTests : Helper {
 
 	[Fact]
 	public void NoticePanelHoldsBackTheControllersTapsUntilItsX() {
-		Viewer(Make("gui"));
+		Viewer(null);
 		Probe wall = Add<Probe>("wall", 0, 1.6f, 5);
 		Box(wall.gameObject).gameObject.AddComponent<OBREVIO_DisableTapClick>();
 		Box(Make("notice", 2, 1.6f, 5)).gameObject.AddComponent<PeldeVel_InfoShadow>();
