@@ -95,7 +95,6 @@ public class CoreTests : Helper {
 		MaterialHighlighter h = Add<MaterialHighlighter>("wall");
 		Material[] ms = { new Material(Shader.Find("Diffuse")), new Material(Shader.Find("Diffuse")) { color = new Color(0, 0, 1) } };
 		h.gameObject.AddComponent<Renderer>().materials = ms;
-		h.startcolour = new Color[2];
 		h.highlightcolour = new Color(1, 0, 0);
 		h.duration = 1;
 		Frames(1);

@@ -18,6 +18,7 @@ public class MaterialHighlighter : MonoBehaviour {
 	
 	public void Start() {
 		/// store the original colors when we start
+		startcolour = new Color[renderer.materials.Length];
 		for (int jj = 0; jj < renderer.materials.Length; jj++)
 		{
 		

@@ -123,8 +123,11 @@ public class OBREVIO_Camera_Controller : MonoBehaviour {
     }
     
     public virtual void Start() {
-        // Forces landscape-left, then records the current pose as the one ResetCamera restores.
+        // Forces landscape-left, sizes the menu bar and back button to that screen, then records the
+        // current pose as the one ResetCamera restores.
         Screen.orientation = ScreenOrientation.LandscapeLeft;
+        this.PeldeVel_MenuBarBounds = new Rect(0, (Screen.height - 60), Screen.width, 60);
+        this.backBtnRect = new Rect(10, (Screen.height - 40), 100, 30);
         this.thisTransform = transform;
         this.cam = this.cameraObject.camera;
         this.StartPos = this.targetLocation = this.prevTargetLocation = this.thisTransform.position;
