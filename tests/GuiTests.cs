@@ -233,6 +233,9 @@ public class GuiTests : Helper, IDisposable {
 		Assert.False(first || stream.audio.isPlaying);
 		Assert.True(Until(() => stream.audio.isPlaying));
 		Assert.Equal("c.ogg", stream.audio.clip.name);
+		stream.StopMusic();
+		Frames(1);
+		Assert.False(stream.audio.isPlaying);
 	}
 
 	[Fact]

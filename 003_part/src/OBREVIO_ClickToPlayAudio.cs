@@ -17,7 +17,7 @@ public class OBREVIO_ClickToPlayAudio : MonoBehaviour {
 			{
 				//do nothing
 			}
-			else
+			else if(audio != null)
 			{
 				audio.Play();			
 			}

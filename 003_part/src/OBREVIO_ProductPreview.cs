@@ -244,7 +244,7 @@ public class OBREVIO_ProductPreview : MonoBehaviour
 	{
 		// A tap starts the preview only if it is closer than fSelectDistance and the preview is
 		// not already running.
-		if(distance < fSelectDistance && !bPreviewOn)
+		if(distance < fSelectDistance && !bPreviewOn && SwitchInTimer <= 0)
 		{
 			// Sends 2 to the GUI object, and it is fine if no receiver exists.
 			GuiController.SendMessage("SetCurrentNavTutorialModeCompleted", 2, SendMessageOptions.DontRequireReceiver);			

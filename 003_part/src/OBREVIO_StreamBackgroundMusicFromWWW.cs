@@ -1,8 +1,8 @@
 /*
  * Streams one of the listed music tracks into the required AudioSource and plays it once it can
- * start. SetCurrentTrack or StartDownload first stops and destroys any previous clip, then starts
- * a new WWW download. Update checks every frame and plays the clip when it is ready and not
- * already playing.
+ * start. SetCurrentTrack or StartDownload first stops and destroys any previous clip and disposes
+ * of its download, then starts a new WWW download. Update plays each downloaded clip once, when it
+ * is ready; after StopMusic or the clip's end it stays stopped.
  */
 using UnityEngine;
 
@@ -12,6 +12,7 @@ public class OBREVIO_StreamBackgroundMusicFromWWW : MonoBehaviour
 	public int nCurrentTrack = 0;
 	private WWW download;
 	private AudioSource musicAudioSource;
+	private bool bPlayWhenReady;
 	
 	public string[] sAudioTrackURLs = {"http://media.example/projects/common/music/Windswept.ogg",
 										"http://media.example/projects/common/music/Deliberate%20Thought.ogg",
@@ -44,16 +45,22 @@ public class OBREVIO_StreamBackgroundMusicFromWWW : MonoBehaviour
 			DestroyImmediate(musicAudioSource.clip);
 			musicAudioSource.clip = null;
 		}
+		if(download != null)
+		{
+			download.Dispose();
+		}
 		// nCurrentTrack must be a valid index into sAudioTrackURLs.
 		download = new WWW (sAudioTrackURLs[nCurrentTrack]);
 		musicAudioSource.clip = download.audioClip;
+		bPlayWhenReady = true;
 	}
 	
 	
 	void Update()
 	{
-		if(musicAudioSource.clip != null && !musicAudioSource.isPlaying && musicAudioSource.clip.isReadyToPlay)
+		if(bPlayWhenReady && musicAudioSource.clip != null && !musicAudioSource.isPlaying && musicAudioSource.clip.isReadyToPlay)
 		{
+			bPlayWhenReady = false;
 			musicAudioSource.Play();
 		}
 	}
@@ -67,6 +74,7 @@ public class OBREVIO_StreamBackgroundMusicFromWWW : MonoBehaviour
 	
 	public void StopMusic()
 	{
+		bPlayWhenReady = false;
 		musicAudioSource.Stop();
 	}
 }

@@ -1,12 +1,13 @@
 /*
  * A plain stand-in for the Unity engine: WWW over HttpClient. A GET for a URL, or a POST of a
  * WWWForm, starts at once; isDone turns true when the answer is in, and a coroutine that yields
- * the WWW resumes then.
+ * the WWW resumes then. Dispose cancels a request still under way.
  */
 using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine {
@@ -22,20 +23,21 @@ namespace UnityEngine {
 	public class WWW {
 		static readonly HttpClient client = new HttpClient();
 		readonly string url;
+		readonly CancellationTokenSource cancel = new CancellationTokenSource();
 		volatile bool done;
 		string body = string.Empty, failure;
 		AudioClip clip;
 
-		public WWW(string url) : this(url, (Func<Task<HttpResponseMessage>>)(() => client.GetAsync(url))) { }
+		public WWW(string url) : this(url, (Func<CancellationToken, Task<HttpResponseMessage>>)(t => client.GetAsync(url, t))) { }
 
-		public WWW(string url, WWWForm form) : this(url, () => client.PostAsync(url, new FormUrlEncodedContent(form.fields))) { }
+		public WWW(string url, WWWForm form) : this(url, t => client.PostAsync(url, new FormUrlEncodedContent(form.fields), t)) { }
 
-		WWW(string url, Func<Task<HttpResponseMessage>> request) {
+		WWW(string url, Func<CancellationToken, Task<HttpResponseMessage>> request) {
 			this.url = url;
 			Task.Run(async () => {
 				try {
-					HttpResponseMessage answer = await request();
-					body = await answer.Content.ReadAsStringAsync();
+					HttpResponseMessage answer = await request(cancel.Token);
+					body = await answer.Content.ReadAsStringAsync(cancel.Token);
 					if (!answer.IsSuccessStatusCode) failure = (int)answer.StatusCode + " " + answer.ReasonPhrase;
 				} catch (Exception e) {
 					failure = e.Message;
@@ -58,6 +60,8 @@ namespace UnityEngine {
 				return clip;
 			}
 		}
+
+		public void Dispose() { cancel.Cancel(); }
 
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
 	}
