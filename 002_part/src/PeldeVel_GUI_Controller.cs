@@ -507,7 +507,7 @@ public class PeldeVel_GUI_Controller : MonoBehaviour {
 	{
 		yield return download2;
 
-		if (online != download2.text)
+		if (download2.error == null && online != download2.text)
 		{
 			online = download2.text;
 		}
@@ -518,14 +518,14 @@ public class PeldeVel_GUI_Controller : MonoBehaviour {
 		string url = chatBaseURL + getChat_url + "?StandID=" + StandID + "&ChatUserID=" + sUserID;
 	    download = new WWW(url);
 
-		StartCoroutine(WaitForMessages());
+		StartCoroutine(WaitForMessages(download));
 	}
 	
-    IEnumerator WaitForMessages ()
+    IEnumerator WaitForMessages (WWW download)
     {
     	yield return download;
 
-		if (messages != download.text)
+		if (download.error == null && messages != download.text)
 		{
 	    	messages = download.text;
 			scrollPosition.y = 10000.0f;
@@ -544,7 +544,7 @@ public class PeldeVel_GUI_Controller : MonoBehaviour {
 
 			send = new WWW(chatBaseURL + sendChat_url, form);
 
-			StartCoroutine(WaitForSendChatMessage());
+			StartCoroutine(WaitForSendChatMessage(send));
 		}
 	}	
 	
@@ -577,7 +577,7 @@ public class PeldeVel_GUI_Controller : MonoBehaviour {
 	{
 		yield return send4;
 		
-		if (send4.text == string.Empty) // Meeting Request always returns an empty string
+		if (send4.error == null && send4.text == string.Empty) // Meeting Request always returns an empty string
 		{
 			bMeetingRequestSent = true;
 		}
@@ -587,16 +587,17 @@ public class PeldeVel_GUI_Controller : MonoBehaviour {
 	{
 		yield return send5;
 		debugText = "Debug [" + send5.text + "]";
-		bDocRequestSent = true;
+		bDocRequestSent = send5.error == null;
 	}
 	
-	IEnumerator WaitForSendChatMessage()
+	IEnumerator WaitForSendChatMessage(WWW send)
 	{
 		yield return send;
 	
 		GetMessages();
 		Timer = UpdateInterval;
-		toSend = string.Empty;
+		if (send.error == null)
+			toSend = string.Empty;
 	}
 	
 	void SendLogout() 
