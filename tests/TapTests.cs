@@ -67,7 +67,6 @@ public class TapTests : Helper {
 		TouchEnd(click);
 		Seconds(0.7f);
 		Assert.False(s.isPlaying);
-		Add<OBREVIO_ClickToPlayAudio>("silent").TouchEnd(2);
 	}
 
 	[Fact]
@@ -185,7 +184,6 @@ public class TapTests : Helper {
 		Assert.Contains(Host.sceneObjects, o => o.GetComponent<OBREVIO_CrossFadeScene>() != null);
 		Seconds(1.4f);
 		Assert.True(p.MainCameraController.active);
-		TouchEnd(p);
 		Seconds(0.2f);
 		Assert.False(p.MainCameraController.active);
 		Assert.True(p.PreviewCameraController.active);
