@@ -156,7 +156,6 @@ static class Program {
 			GameObject go = Make(n, 0, 0, 0);
 			Painted(go);
 			MaterialHighlighter h = go.AddComponent<MaterialHighlighter>();
-			h.startcolour = new Color[1];
 			h.highlightcolour = new Color(1, 1, 0);
 			h.duration = 1;
 			return go;

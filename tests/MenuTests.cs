@@ -12,7 +12,7 @@ public class MenuTests : Helper {
 		return Enumerable.Range(0, n).Select(i => {
 			GameObject go = Make(name + i);
 			go.AddComponent<Renderer>().materials = new[] { new Material(Shader.Find("Diffuse")) };
-			go.AddComponent<MaterialHighlighter>().startcolour = new Color[1];
+			go.AddComponent<MaterialHighlighter>();
 			return go;
 		}).ToArray();
 	}
