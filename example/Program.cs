@@ -1,5 +1,5 @@
 /*
- * The start: builds one scene from the three parts' scripts, wired as their fields say, and runs
+ * The start: builds one scene from the scripts in src/, wired as their fields say, and runs
  * the stand-in engine's frame loop (frames of 1/30 s) on commands read from standard input, one a
  * line. Textures, clips and meshes are blank placeholders with a name and a size or length.
  *
