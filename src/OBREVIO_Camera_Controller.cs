@@ -9,7 +9,6 @@
  */
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime.DynamicDispatching;
 using Boo.Lang.Runtime;
 
 [System.Serializable]
@@ -133,7 +132,7 @@ public class OBREVIO_Camera_Controller : MonoBehaviour {
         this.StartPos = this.targetLocation = this.prevTargetLocation = this.thisTransform.position;
         this.StartRotation = this.thisTransform.rotation;
         this.characterCtr = ((CharacterController)(GetComponent(typeof(CharacterController))));
-        if (((bool)(this.TapMarkerObject))) {
+        if (this.TapMarkerObject) {
             this.TapMarkerObject.SetActiveRecursively(false);
         }
         this.DisableTapClickObjects = UnityEngine.Object.FindObjectsOfType(typeof(OBREVIO_DisableTapClick)) as OBREVIO_DisableTapClick[];
@@ -143,14 +142,9 @@ public class OBREVIO_Camera_Controller : MonoBehaviour {
     /// Returns true on the first collected object whose collider equals the argument under Boo
     /// runtime equality; with no collected objects it returns false.
     /// </summary>
-    public virtual bool TestForNoneTapClickObject(object @object) {
-        OBREVIO_DisableTapClick disableTapClick;
-        int index = 0;
-        OBREVIO_DisableTapClick[] disableTapClickObjects = this.DisableTapClickObjects;
-        int length;
-        for (length = disableTapClickObjects.Length; index < length; ++index) {
-            disableTapClick = disableTapClickObjects[index];
-            if ((Boo.Lang.Runtime.RuntimeServices.EqualityOperator(disableTapClick.gameObject.collider, @object))) {
+    public virtual bool TestForNoneTapClickObject(object hitCollider) {
+        foreach (OBREVIO_DisableTapClick disableTapClick in this.DisableTapClickObjects) {
+            if (RuntimeServices.EqualityOperator(disableTapClick.gameObject.collider, hitCollider)) {
                 return true;
             }
         }
@@ -161,7 +155,7 @@ public class OBREVIO_Camera_Controller : MonoBehaviour {
     /// Takes an object so it can be a SendMessage target; the argument must box a bool.
     /// </summary>
     public virtual void SetGuiStateOn(object guiIsOn) {
-        this.guiOn = Boo.Lang.Runtime.RuntimeServices.UnboxBoolean(guiIsOn);
+        this.guiOn = RuntimeServices.UnboxBoolean(guiIsOn);
     }
     
     public virtual void Update() {
@@ -171,7 +165,7 @@ public class OBREVIO_Camera_Controller : MonoBehaviour {
             int totalTouch = Input.touchCount;
 			for (int i = 0; i < totalTouch; i++) {
 				Touch touch = Input.GetTouch(i);
-				switch (((TouchPhase)(touch.phase))) {
+				switch (touch.phase) {
 				case TouchPhase.Began:
 					// Only one touch is tracked; later fingers are ignored until the tracked one
 					// ends.
@@ -180,7 +174,6 @@ public class OBREVIO_Camera_Controller : MonoBehaviour {
 						this.leftStickDown = ((!this.IsThumbInsideBounds(touch.position, this.PeldeVel_MenuBarBounds) && !this.IsThumbInsideBounds(touch.position, this.backBtnBounds)) && !this.IsThumbInsideBounds(touch.position, this.otherGUIBounds));
 						if (this.leftStickDown) {
 							this.leftStickTouchId = touch.fingerId;
-						}else {
 						}
 					}
 					continue;
@@ -205,14 +198,14 @@ public class OBREVIO_Camera_Controller : MonoBehaviour {
 								float distanceFromTouchPoint = ((this.thisTransform.position - this.hit.point)).magnitude;
 								// Colliders outside the collected list report tutorial step 0;
 								// colliders in the list receive TouchEnd and stop any walk.
-								if (!(bool)this.TestForNoneTapClickObject(this.hit.collider)) {
+								if (!this.TestForNoneTapClickObject(this.hit.collider)) {
 									if (this.PeldeVel_GuiController != null) {
 										this.PeldeVel_GuiController.SendMessage("SetCurrentNavTutorialModeCompleted", 0);
 									}
 								}else {
 									this.hit.collider.gameObject.SendMessage("TouchEnd", distanceFromTouchPoint, SendMessageOptions.DontRequireReceiver);
 									this.bMoving = false;
-									if (((bool)(this.TapMarkerObject))) {
+									if (this.TapMarkerObject) {
 										this.TapMarkerObject.SetActiveRecursively(false);
 									}
 								}
@@ -249,7 +242,7 @@ public class OBREVIO_Camera_Controller : MonoBehaviour {
     }
     
     public virtual void StopMoving() {
-        if (((bool)(this.TapMarkerObject))) {
+        if (this.TapMarkerObject) {
             this.TapMarkerObject.SetActiveRecursively(false);
         }
         this.bMoving = false;
@@ -275,7 +268,7 @@ public class OBREVIO_Camera_Controller : MonoBehaviour {
                 // toward the target.
                 movement = (movement.normalized * (this.fMovementSpeed / 2));
             }else {
-                if (((bool)(this.TapMarkerObject))) {
+                if (this.TapMarkerObject) {
                     this.TapMarkerObject.SetActiveRecursively(false);
                 }
                 this.bMoving = false;
@@ -292,7 +285,7 @@ public class OBREVIO_Camera_Controller : MonoBehaviour {
         // A blocked or finished move stops the walk unless an override is active.
         if ((((this.characterCtr.velocity.magnitude < 0.1f) && !this.bMovementOverride))) {
             this.bMoving = false;
-            if (((bool)(this.TapMarkerObject))) {
+            if (this.TapMarkerObject) {
                 this.TapMarkerObject.SetActiveRecursively(false);
             }
             this.bMovementOverride = false;
@@ -309,7 +302,7 @@ public class OBREVIO_Camera_Controller : MonoBehaviour {
         this.look2.SetInput(Vector2.zero);
         this.prevTargetLocation = this.targetLocation;
         this.targetLocation = pos;
-        if (((bool)(this.TapMarkerObject))) {
+        if (this.TapMarkerObject) {
             this.TapMarkerObject.transform.position = this.targetLocation;
             this.TapMarkerObject.SetActiveRecursively(true);
         }

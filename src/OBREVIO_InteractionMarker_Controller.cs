@@ -30,7 +30,7 @@ public class OBREVIO_InteractionMarker_Controller : MonoBehaviour {
     
     public virtual void Update() {
         // Objects without a ParticleEmitter are skipped.
-        if (((bool)(this.emitter))) {
+        if (this.emitter) {
             this.emitter.emit = (((this.thisTransform.position - this.camTransform.position)).magnitude < OBREVIO_InteractionMarker_Controller.fVisibleDistance);
         }
     }

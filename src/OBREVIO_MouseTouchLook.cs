@@ -85,8 +85,7 @@ public class OBREVIO_MouseTouchLook : MonoBehaviour
 				
 				rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
 				
-				Vector3 tempV3 = transform.localEulerAngles;
-				float newY = tempV3.y + inputX * sensitivityX;
+				float newY = transform.localEulerAngles.y + inputX * sensitivityX;
 				
 				transform.localEulerAngles = new Vector3(-rotationY, newY, 0);
 			}
