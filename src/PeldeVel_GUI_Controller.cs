@@ -73,13 +73,13 @@ public class PeldeVel_GUI_Controller : MonoBehaviour {
 	string toSend = string.Empty;	
 	string online = string.Empty;
     WWW download;
-	WWW download2;
+	WWW usersDownload;
 
 	WWW send;
-	WWW send2;
-	WWW send3;
-	WWW send4;
-	WWW send5;
+	WWW logoutSend;
+	WWW newUserDownload;
+	WWW meetingRequestSend;
+	WWW docRequestSend;
 	
 	Vector2 scrollPosition;
 	Vector2 scrollPosition2;
@@ -477,14 +477,14 @@ public class PeldeVel_GUI_Controller : MonoBehaviour {
 	void GetThisUserNameAndID() // Gets a unique User Name and ID from the server
 	{	
 		string url = chatBaseURL + getNewUser_url + "?StandID=" + StandID;
-		send3 = new WWW(url);	
+		newUserDownload = new WWW(url);	
 		StartCoroutine(WaitForUserNameAndID());
 	}
 	
 	IEnumerator WaitForUserNameAndID()
 	{
-		yield return send3;
-		string s = send3.text;
+		yield return newUserDownload;
+		string s = newUserDownload.text;
 		string[]param = s.Split(',');
 		if (param.Length > 1)
 		{
@@ -498,18 +498,18 @@ public class PeldeVel_GUI_Controller : MonoBehaviour {
 		if (sUserID != string.Empty)
 		{
 			string url = chatBaseURL + getUsers_url + "?StandID=" + StandID + "&ChatUserID=" + sUserID;
-			download2 = new WWW(url);
+			usersDownload = new WWW(url);
 			StartCoroutine(WaitForLoggedInUsers());
 		}
 	}
 	
 	IEnumerator WaitForLoggedInUsers ()
 	{
-		yield return download2;
+		yield return usersDownload;
 
-		if (download2.error == null && online != download2.text)
+		if (usersDownload.error == null && online != usersDownload.text)
 		{
-			online = download2.text;
+			online = usersDownload.text;
 		}
 	}
 	
@@ -558,7 +558,7 @@ public class PeldeVel_GUI_Controller : MonoBehaviour {
 			form.AddField("Name", requestName);
 			form.AddField("Job", requestJob);
 			form.AddField("Contact", requestContact);
-			send4 = new WWW(chatBaseURL + meetingRequest_url, form);
+			meetingRequestSend = new WWW(chatBaseURL + meetingRequest_url, form);
 			StartCoroutine(WaitForSendMeetingRequest());
 		}
 	}
@@ -568,16 +568,16 @@ public class PeldeVel_GUI_Controller : MonoBehaviour {
 		if (sUserID != string.Empty)
 		{
 			string url = chatBaseURL + docRequest_url + "?StandID=" + StandID + "&email=" + WWW.EscapeURL(requestEmail);
-			send5 = new WWW(url);
+			docRequestSend = new WWW(url);
 			StartCoroutine(WaitForSendDocumentRequest());
 		}
 	}
 	
 	IEnumerator WaitForSendMeetingRequest()
 	{
-		yield return send4;
+		yield return meetingRequestSend;
 		
-		if (send4.error == null && send4.text == string.Empty) // Meeting Request always returns an empty string
+		if (meetingRequestSend.error == null && meetingRequestSend.text == string.Empty) // Meeting Request always returns an empty string
 		{
 			bMeetingRequestSent = true;
 		}
@@ -585,9 +585,9 @@ public class PeldeVel_GUI_Controller : MonoBehaviour {
 	
 	IEnumerator WaitForSendDocumentRequest()
 	{
-		yield return send5;
-		debugText = "Debug [" + send5.text + "]";
-		bDocRequestSent = send5.error == null;
+		yield return docRequestSend;
+		debugText = "Debug [" + docRequestSend.text + "]";
+		bDocRequestSent = docRequestSend.error == null;
 	}
 	
 	IEnumerator WaitForSendChatMessage(WWW send)
@@ -607,14 +607,14 @@ public class PeldeVel_GUI_Controller : MonoBehaviour {
         	WWWForm form = new WWWForm();
 			form.AddField("StandID", StandID);
 			form.AddField("ChatUserID", sUserID);
-			send2 = new WWW(chatBaseURL + logoutUser_url, form);
+			logoutSend = new WWW(chatBaseURL + logoutUser_url, form);
 			StartCoroutine(WaitForSendLogout());
 		}
 	}
 	
 	IEnumerator WaitForSendLogout()
 	{
-		yield return send2;
+		yield return logoutSend;
 	}
 	
     void OnApplicationQuit()
